@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FloorObstacle : Obstacle {
+    protected override void SetupSpecial() {
+        rig.gravityScale = 100;
+    }
+}

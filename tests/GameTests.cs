@@ -68,12 +68,16 @@ public class GameTests {
         Load("NormalMode");
         Frames(1);
         var player = Find<Player>();
+        player.IsInvincible = true;
         Assert.Equal(player.StartSpeed, player.Speed);
         Frames(60);
-        Assert.True(player.Speed > player.StartSpeed + 5 && player.DistanceRunned > player.StartSpeed);
-        Assert.Equal(player.MaxAcceleration, player.Acceleration);
+        Assert.True(player.Speed > player.StartSpeed && player.DistanceRunned > player.StartSpeed);
+        // AccelAccel is per second.
+        Assert.Equal(61 * player.AccelAccel * Time.deltaTime, player.Acceleration, 3);
         Assert.Equal(string.Format("{0:0}m >", player.DistanceRunned), Gui<GUIText>("Distance").text);
         Assert.Equal(string.Format("{0:0}m/s", player.Speed), Gui<GUIText>("Speed").text);
+        Frames(360);
+        Assert.Equal(player.MaxAcceleration, player.Acceleration);
     }
 
     [Fact]
@@ -256,7 +260,7 @@ public class GameTests {
         TripPlayer();
         float acceleration = player.Acceleration;
         TripPlayer();
-        Assert.Equal(acceleration + player.AccelAccel, player.Acceleration);
+        Assert.Equal(acceleration + player.AccelAccel * Time.deltaTime, player.Acceleration);
 
         Load("NormalMode");
         Find<Fire>().StartDistance = 0;

@@ -77,7 +77,7 @@ public class Player : MonoBehaviour {
                 Acceleration = 0;
             }
 
-            Acceleration += AccelAccel;
+            Acceleration += AccelAccel * Time.deltaTime;
             Acceleration = Acceleration > MaxAcceleration ? MaxAcceleration : Acceleration;
         }
 

@@ -92,9 +92,7 @@ public class Player : MonoBehaviour {
     }
 
     public static bool GetBackButton() {
-        bool backButton = Input.GetButtonDown("Exit");
-
-        return backButton;
+        return Input.GetButtonDown("Exit");
     }
 
     void OnCollisionExit2D(Collision2D coll) {

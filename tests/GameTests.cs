@@ -1,4 +1,4 @@
-// The game's jobs, through the levels as the example builds them and the stand-in's frames.
+// What the game does, through the levels as the example builds them and the stand-in's frames.
 using System;
 using System.Linq;
 using UnityEngine;
